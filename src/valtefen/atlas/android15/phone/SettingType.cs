@@ -1,0 +1,8 @@
+namespace valtefen.atlas.android15.phone
+{
+    public enum SettingType
+    {
+        Language = 0,
+        Push = 1
+    }
+}
