@@ -99,7 +99,7 @@ namespace valtefen.atlas.android15.phone
 
         private void HandleMessage(Context context, Intent intent)
         {
-            if (global::Augenatlas.lib.Model.LOCALMODEL_DONOTUSE_.LocalAtlasModel.Instance.GetSettings().PushNotifications)
+            if (global::com.evrevio.augenatlas.logic.Model.LocalAtlasModel.Instance.GetSettings().PushNotifications)
             {
                 String msg = intent.GetStringExtra("message");
                 Console.WriteLine("Received Message: " + msg);
@@ -116,7 +116,7 @@ namespace valtefen.atlas.android15.phone
                    .SetContentIntent(this.GetMainActivity())
                    .SetContentTitle(title)
                    .SetContentText(text)
-                   .SetSmallIcon(Resource.Drawable.icon)
+                   .SetSmallIcon(Resource.Drawable.Icon)
                    .SetDefaults(NotificationDefaults.All);
 
             Guid IdString = new Guid();

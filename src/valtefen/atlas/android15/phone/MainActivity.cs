@@ -17,10 +17,11 @@ using valtefen.atlas.core;
 using Log = Android.Util.Log;
 using valtefen.atlas.core.android.Files.Helper;
 using Object = Java.Lang.Object;
+using com.evrevio.augenatlas.logic.Model;
 
 namespace valtefen.atlas.android15.phone
 {
-  [Activity(Label = "Onjoph")]
+  [Activity(Label = "Onjoph", MainLauncher = true)]
   public class MainActivity : Activity, FragmentManager.IOnBackStackChangedListener
   {
     /// <summary>
@@ -172,6 +173,7 @@ namespace valtefen.atlas.android15.phone
 
     protected override void OnCreate(Bundle savedInstanceState)
     {
+      Init(LocalAtlasModel.Instance.GetSettings());
       var navigationNames = Resources.GetStringArray(Resource.Array.BurgerMenuArray);
 
       _burgerMenuItems = new List<BurgerMenuItem>
@@ -266,17 +268,6 @@ namespace valtefen.atlas.android15.phone
       };
       _drawer.SetDrawerListener(_drawerToggle);
 
-      var prefs = PreferenceManager.GetDefaultSharedPreferences(Application.Context);
-      var bool_PreviouslyStarted = prefs.GetBoolean(VGBundleIdentifierConstants.PREF__APP_OPENED_BEFORE, false);
-      // On the very first launch the drawer is opened to show the menu. The flag is then stored so
-      // later launches skip this.
-      if (!bool_PreviouslyStarted)
-      {
-        _drawer.OpenDrawer(_drawerList);
-        var edit = PreferenceManager.GetDefaultSharedPreferences(Application.Context);
-        edit.Edit().PutBoolean(VGBundleIdentifierConstants.PREF__APP_OPENED_BEFORE, true).Apply();
-      }
-
       // mFragmentManager must be set before SelectItem below, because NewFragment and
       // PopBackStackImmediate use it.
       mFragmentManager = FragmentManager;
@@ -285,6 +276,17 @@ namespace valtefen.atlas.android15.phone
       if (savedInstanceState == null)
       {
         SelectItem(AppNavigationDestination.E1_Latest);
+      }
+
+      var prefs = PreferenceManager.GetDefaultSharedPreferences(Application.Context);
+      var bool_PreviouslyStarted = prefs.GetBoolean(VGBundleIdentifierConstants.PREF__APP_OPENED_BEFORE, false);
+      // On the very first launch the drawer is opened to show the menu. The flag is then stored so
+      // later launches skip this. It comes after SelectItem, which closes the drawer.
+      if (!bool_PreviouslyStarted)
+      {
+        _drawer.OpenDrawer(_drawerList);
+        var edit = PreferenceManager.GetDefaultSharedPreferences(Application.Context);
+        edit.Edit().PutBoolean(VGBundleIdentifierConstants.PREF__APP_OPENED_BEFORE, true).Apply();
       }
 
       // The trail is rebuilt from the back stack that survived the restore. Only after that is the
@@ -336,9 +338,7 @@ namespace valtefen.atlas.android15.phone
                 _burgerMenuItems.Where(e => e.NavigationDestination == navigationDestination).Single();
 
       ActionBar.Title = _title = burgerMenuItem.Text;
-      // The destination value is used as the list position to check. This relies on enum values
-      // matching drawer positions.
-      _drawerList.SetItemChecked((int)burgerMenuItem.NavigationDestination, true);
+      _drawerList.SetItemChecked(_burgerMenuItems.IndexOf(burgerMenuItem), true);
       _drawer.CloseDrawer(_drawerList);
 
     }

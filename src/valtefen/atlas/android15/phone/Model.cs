@@ -33,7 +33,7 @@ namespace valtefen.atlas.android15.phone
         {
         }
 
-        public Augenatlas.lib.Model.LanguageName Name { get; set; }
+        public global::Augenatlas.lib.Model.LanguageName Name { get; set; }
 
         public bool Equals(Language other)
         {

@@ -199,6 +199,12 @@ namespace valtefen.atlas.android15.phone
 			// aapt resource value: 0x7f020012
 			public const int ic_action_not_important = 2130837522;
 			
+			// aapt resource value: 0x7f020037
+			public const int ic_cs = 2130837559;
+			
+			// aapt resource value: 0x7f020038
+			public const int ic_cs_c = 2130837560;
+			
 			// aapt resource value: 0x7f020013
 			public const int ic_drawer_dark = 2130837523;
 			
@@ -335,6 +341,9 @@ namespace valtefen.atlas.android15.phone
 			// aapt resource value: 0x7f0b002c
 			public const int LSseparatorCaption = 2131427372;
 			
+			// aapt resource value: 0x7f0b0046
+			public const int SearchViewText = 2131427398;
+			
 			// aapt resource value: 0x7f0b0004
 			public const int abo_TV_restoreAbo = 2131427332;
 			
@@ -397,6 +406,9 @@ namespace valtefen.atlas.android15.phone
 			
 			// aapt resource value: 0x7f0b001b
 			public const int folderCell_Text = 2131427355;
+			
+			// aapt resource value: 0x7f0b0047
+			public const int ic_cs = 2131427399;
 			
 			// aapt resource value: 0x7f0b0026
 			public const int imageLoadingPanel = 2131427366;
@@ -485,6 +497,9 @@ namespace valtefen.atlas.android15.phone
 			// aapt resource value: 0x7f0b0032
 			public const int recommendCell_Title = 2131427378;
 			
+			// aapt resource value: 0x7f0b0048
+			public const int rv_topBarSearch = 2131427400;
+			
 			// aapt resource value: 0x7f0b0036
 			public const int searchFragmentEditText = 2131427382;
 			
@@ -508,6 +523,9 @@ namespace valtefen.atlas.android15.phone
 			
 			// aapt resource value: 0x7f0b003b
 			public const int settingsLanguageSelectCell_Title = 2131427387;
+			
+			// aapt resource value: 0x7f0b0049
+			public const int suchl_topBarSearchBoxWrapper = 2131427401;
 			
 			// aapt resource value: 0x7f0b0040
 			public const int test_button_image = 2131427392;

@@ -116,6 +116,7 @@ namespace valtefen.atlas.android15.phone.Activities
                         textView = convertView as TextView;
                         
                     }
+                    textView.Text = m.title;
                     if (position != 0)
                         textView.SetPadding((int)(greatHalf * density) / 16 * 5, 0, 0, 0);
 

@@ -1,0 +1,8 @@
+namespace Augenatlas.lib.Model
+{
+  public enum LanguageName
+  {
+    German,
+    English
+  }
+}

@@ -1,0 +1,10 @@
+using Android.App;
+
+namespace valtefen.atlas.android15.phone.Activities
+{
+  [Activity(Label = "Onjoph")]
+  public class E1WeiterempfehlenActivity : AtlasActivity
+  {
+    protected override Fragment Page => new RecommendFragment();
+  }
+}
