@@ -3,6 +3,7 @@
 // answers GCM registration requests, and runs the commands of the runner and the tests.
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using Android.App;
 using Android.Content;
@@ -187,8 +188,7 @@ public static class Host
       case "wait": Now += long.Parse(w[1]); break;
       case "broadcast":
         var i = new Intent(w[1]);
-        foreach (var kv in (w.Length > 2 ? w[2] : "").Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split('=', 2)))
-          i.PutExtra(kv[0], kv.Length > 1 ? kv[1] : "");
+        foreach (Match m in Regex.Matches(w.Length > 2 ? w[2] : "", @"(\S+)=(.*?)(?=\s+\S+=|$)")) i.PutExtra(m.Groups[1].Value, m.Groups[2].Value);
         Broadcast(i);
         break;
       case "start" when AppType(w[1]) is Type t: StartActivity(new Intent(Application.Context, t)); break;

@@ -134,7 +134,7 @@ namespace Android.Webkit
     string text;
     public WebView(Context c) : base(c) { }
     public void LoadUrl(string url) =>
-      text = Regex.Replace(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Assets", url.Replace("file:///android_asset/", ""))), @"<[^>]*>|\s+", " ").Trim();
+      text = Regex.Replace(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Assets", url.Replace("file:///android_asset/", ""))), @"(\s*<[^>]*>\s*|\s)+", " ").Trim();
     internal override string Describe() => text;
   }
 }

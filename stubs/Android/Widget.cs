@@ -38,7 +38,7 @@ namespace Android.Widget
       set { if (on == value) return; on = value; CheckedChange?.Invoke(this, new CheckedChangeEventArgs(value)); }
     }
     public event EventHandler<CheckedChangeEventArgs> CheckedChange;
-    internal override string Describe() => $"{Text} [{(on ? "on" : "off")}]";
+    internal override string Describe() => $"{Text} [{(on ? "on" : "off")}]".Trim();
     internal override void Tap() { Checked = !Checked; base.Tap(); }
 
     public class CheckedChangeEventArgs : EventArgs

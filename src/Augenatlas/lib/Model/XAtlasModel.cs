@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.ServiceModel;
 using AtlasService;
 using valtefen.atlas.core;
 
@@ -40,7 +41,15 @@ namespace Augenatlas.lib.Model
 
     public void RegisterPushNotificationDevice(string registrationId, Action<bool> callback)
     {
-      var registered = Sync.Service.RegisterPushDevice(AppID, Sync.DeviceID, Sync.DevicePlatform, registrationId);
+      bool registered;
+      try
+      {
+        registered = Sync.Service.RegisterPushDevice(AppID, Sync.DeviceID, Sync.DevicePlatform, registrationId);
+      }
+      catch (CommunicationException)
+      {
+        registered = false;
+      }
       callback?.Invoke(registered);
     }
 

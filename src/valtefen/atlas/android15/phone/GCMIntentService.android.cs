@@ -106,6 +106,7 @@ namespace valtefen.atlas.android15.phone
 
                 handler.Post(new Action(()=>{
                     BuildAndNotifyNotification("There are new entries!", msg);
+                    context.SendBroadcast(new Intent(valtefen.atlas.core.VGBundleIdentifierConstants.NewContentAction));
                 }));
             }
         }
@@ -140,7 +141,7 @@ namespace valtefen.atlas.android15.phone
                 case "ACCOUNT_MISSING":
                     this.PostToast("There is no Google account on the device!");
                     break;
-                case "AUTHENTHICATION_FAILED":
+                case "AUTHENTICATION_FAILED":
                     this.PostToast("Authenthication failed! Please check your Google-Account.");
                     break;
                 case "INVALID_SENDER":
@@ -227,6 +228,14 @@ namespace valtefen.atlas.android15.phone
             return false;
         }
         #endregion		
+
+        public static void Register(Context context)
+        {
+            Intent regIntent = new Intent("com.google.android.c2dm.intent.REGISTER");
+            regIntent.PutExtra("app", PendingIntent.GetBroadcast(context, 0, new Intent(), 0));
+            regIntent.PutExtra("sender", DefaultSettings.AndroidPushSenderKey);
+            context.StartService(regIntent);
+        }
 
         void DEBUG_UNREGISTER()
         {

@@ -174,6 +174,7 @@ namespace valtefen.atlas.android15.phone
     protected override void OnCreate(Bundle savedInstanceState)
     {
       Init(LocalAtlasModel.Instance.GetSettings());
+      GCMIntentService.Register(this);
       var navigationNames = Resources.GetStringArray(Resource.Array.BurgerMenuArray);
 
       _burgerMenuItems = new List<BurgerMenuItem>
