@@ -70,7 +70,6 @@ namespace Android.App
     public virtual bool OnCreateOptionsMenu(IMenu menu) => true;
     public virtual bool OnOptionsItemSelected(IMenuItem item) => false;
     public void InvalidateOptionsMenu() { }
-    public void RunOnUiThread(Action a) => a();
     public void Finish() => Host.Finish(this);
 
     internal void Create() { OnCreate(null); OnStart(); OnPostCreate(null); Resume(); }
@@ -81,14 +80,12 @@ namespace Android.App
 
   public class Fragment : Java.Lang.Object
   {
-    bool created;
+    bool created, resumed;
     internal bool HasMenu;
     public Bundle Arguments { get; set; }
     public Activity Activity { get; private set; }
     public View View { get; private set; }
-    public bool IsResumed { get; private set; }
     public FragmentManager FragmentManager => Activity.FragmentManager;
-    public Resources Resources => Activity.Resources;
     public string GetString(int id) => Activity.GetString(id);
     public void StartActivity(Intent i) => Activity.StartActivity(i);
     public void SetHasOptionsMenu(bool b) => HasMenu = b;
@@ -108,8 +105,8 @@ namespace Android.App
       if (View != null) container.AddView(View);
       if (a.Resumed) Resume();
     }
-    internal void Resume() { if (!IsResumed) { IsResumed = true; OnResume(); } }
-    internal void Pause() { if (IsResumed) { IsResumed = false; OnPause(); } }
+    internal void Resume() { if (!resumed) { resumed = true; OnResume(); } }
+    internal void Pause() { if (resumed) { resumed = false; OnPause(); } }
     internal void Detach() { Pause(); View = null; }
   }
 
@@ -189,10 +186,7 @@ namespace Android.App
     public int Commit() { fm.Enqueue(() => fm.Run(this)); return 0; }
   }
 
-  public class Service : Context
-  {
-    public virtual void OnCreate() { }
-  }
+  public class Service : Context { }
 
   public abstract class IntentService : Service
   {

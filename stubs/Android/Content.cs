@@ -9,7 +9,7 @@ namespace Android.Content
 {
   public class Context : Java.Lang.Object
   {
-    public const string NotificationService = "notification", InputMethodService = "input_method", PowerService = "power";
+    public const string NotificationService = "notification", InputMethodService = "input_method";
     public Context ApplicationContext => Application.Context;
     public Resources Resources => Resources.Instance;
     public string PackageName => Host.PackageName;
@@ -42,16 +42,13 @@ namespace Android.Content
     public Intent(Context c, Type t) => Component = t;
     public string Action { get; set; }
     public Android.Net.Uri Data { get; set; }
-    public ActivityFlags Flags { get; private set; }
     internal Type Component { get; private set; }
     public Intent SetClass(Context c, Type t) { Component = t; return this; }
-    public Intent SetFlags(ActivityFlags f) { Flags = f; return this; }
+    public Intent SetFlags(ActivityFlags f) => this;
     public Intent SetType(string t) { extras["type"] = t; return this; }
     public Intent PutExtra(string k, string v) { extras[k] = v; return this; }
-    public Intent PutExtra(string k, int v) { extras[k] = v; return this; }
     public Intent PutExtra(string k, Java.Lang.Object v) { extras[k] = v; return this; }
     public string GetStringExtra(string k) => extras.GetValueOrDefault(k) as string;
-    public int GetIntExtra(string k, int d) => extras.TryGetValue(k, out var v) ? (int)v : d;
     public static Intent CreateChooser(Intent target, string title) =>
       new Intent("android.intent.action.CHOOSER").PutExtra("android.intent.extra.INTENT", target).PutExtra("title", title);
     public override string ToString() =>

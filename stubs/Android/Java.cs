@@ -8,8 +8,7 @@ namespace Java.Lang
 
   public class Class : Object
   {
-    public Type Type { get; private set; }
-    public static Class FromType(Type t) => new Class { Type = t };
+    public static Class FromType(Type t) => new Class();
   }
 }
 

@@ -54,8 +54,6 @@ namespace Android.OS
     readonly Dictionary<string, object> map = new();
     public void PutInt(string k, int v) => map[k] = v;
     public int GetInt(string k, int d = 0) => map.TryGetValue(k, out var v) ? (int)v : d;
-    public void PutString(string k, string v) => map[k] = v;
-    public string GetString(string k) => map.GetValueOrDefault(k) as string;
   }
 
   public class Handler : Java.Lang.Object
@@ -76,9 +74,8 @@ namespace Android.OS
     {
       readonly string tag;
       internal WakeLock(string tag) => this.tag = tag;
-      public bool IsHeld { get; private set; }
-      public void Acquire() { IsHeld = true; Host.Log("wakelock: acquired " + tag); }
-      public void Release() { IsHeld = false; Host.Log("wakelock: released " + tag); }
+      public void Acquire() => Host.Log("wakelock: acquired " + tag);
+      public void Release() => Host.Log("wakelock: released " + tag);
     }
   }
 }

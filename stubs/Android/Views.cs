@@ -71,14 +71,12 @@ namespace Android.Views
   {
     readonly Context context;
     public LayoutInflater(Context c) => context = c;
-    public static LayoutInflater From(Context c) => new(c);
     public View Inflate(int layout, ViewGroup root, bool attach)
     {
       var v = Host.Inflate(layout, context);
       if (attach) root.AddView(v);
       return v;
     }
-    public View Inflate(int layout, ViewGroup root) => Inflate(layout, root, root != null);
   }
 
   public interface IMenuItem
@@ -92,8 +90,6 @@ namespace Android.Views
   public interface IMenu
   {
     IMenuItem FindItem(int id);
-    int Size();
-    IMenuItem GetItem(int i);
   }
 
   class MenuItem : IMenuItem
@@ -109,8 +105,6 @@ namespace Android.Views
   {
     internal readonly List<IMenuItem> Items = new();
     public IMenuItem FindItem(int id) => Items.FirstOrDefault(i => i.ItemId == id);
-    public int Size() => Items.Count;
-    public IMenuItem GetItem(int i) => Items[i];
   }
 
   public class MenuInflater : Java.Lang.Object

@@ -87,9 +87,7 @@ namespace Android.Widget
 
     public class ItemClickEventArgs : EventArgs
     {
-      public ItemClickEventArgs(AdapterView parent, View view, int position, long id) { Parent = parent; View = view; Position = position; Id = id; }
-      public AdapterView Parent { get; }
-      public View View { get; }
+      public ItemClickEventArgs(int position, long id) { Position = position; Id = id; }
       public int Position { get; }
       public long Id { get; }
     }
@@ -119,7 +117,7 @@ namespace Android.Widget
 
     internal void TapRow(int row)
     {
-      if (Enabled(row)) ItemClick?.Invoke(this, new ItemClickEventArgs(this, Rows[row], row, adapter.GetItemId(row - headers.Count)));
+      if (Enabled(row)) ItemClick?.Invoke(this, new ItemClickEventArgs(row, adapter.GetItemId(row - headers.Count)));
     }
   }
 
