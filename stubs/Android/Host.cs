@@ -163,8 +163,11 @@ public static class Host
     return sb.ToString();
   }
 
-  public static T Find<T>(string id) where T : View =>
-    Shown(Current.Content).OfType<T>().FirstOrDefault(v => v.Id == Res("Id", id));
+  public static T Find<T>(string id) where T : View
+  {
+    var value = Res("Id", id);
+    return Shown(Current.Content).OfType<T>().FirstOrDefault(v => v.Id == value);
+  }
 
   public static void Exec(string line)
   {

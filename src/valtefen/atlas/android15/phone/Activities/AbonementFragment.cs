@@ -57,13 +57,12 @@ namespace valtefen.atlas.android15.phone.Activities
 
     protected override void Load()
     {
-      var end = XAtlasModel.Instance.SubscriptionEnd();
       var active = XAtlasModel.Instance.IsSubscriptionActive();
       _view.FindViewById(Resource.Id.invalidAboView).Visibility = active ? ViewStates.Gone : ViewStates.Visible;
       _view.FindViewById(Resource.Id.validAboView).Visibility = active ? ViewStates.Visible : ViewStates.Gone;
       if (active)
         _view.FindViewById<TextView>(Resource.Id.abo_activeAbonementButton_SubTextView).Text =
-          string.Format(GetString(Resource.String.abo_activeAbonementButton_SubText), end.Value.ToString("yyyy-MM-dd"));
+          string.Format(GetString(Resource.String.abo_activeAbonementButton_SubText), XAtlasModel.Instance.SubscriptionEnd().Value.ToString("yyyy-MM-dd"));
     }
   }
 }
