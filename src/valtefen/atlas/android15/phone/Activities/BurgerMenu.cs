@@ -70,20 +70,20 @@ namespace valtefen.atlas.android15.phone.Activities
             switch (nav)
             {
                 case AppNavigationDestination.E1_Abonement:
-                    Intent intent2 = new Intent(Global.AppContext, typeof(E1AbonementActivity));
-                    intent2.SetFlags(ActivityFlags.ClearTop | ActivityFlags.SingleTop);
-                    owner.StartActivity(intent2);
+                    Intent subscriptionIntent = new Intent(Global.AppContext, typeof(E1AbonementActivity));
+                    subscriptionIntent.SetFlags(ActivityFlags.ClearTop | ActivityFlags.SingleTop);
+                    owner.StartActivity(subscriptionIntent);
 
                     break;
                 case AppNavigationDestination.E1_Einstellungen:
-                    Intent intent3 = new Intent(Global.AppContext, typeof(E1EinstellungenActivity));
-                    intent3.SetFlags(ActivityFlags.ClearTop | ActivityFlags.SingleTop);
-                    owner.StartActivity(intent3);
+                    Intent settingsIntent = new Intent(Global.AppContext, typeof(E1EinstellungenActivity));
+                    settingsIntent.SetFlags(ActivityFlags.ClearTop | ActivityFlags.SingleTop);
+                    owner.StartActivity(settingsIntent);
                     break;
                 case AppNavigationDestination.E1_Weiterempfehlen:
-                    Intent intent4 = new Intent(Global.AppContext, typeof(E1WeiterempfehlenActivity));
-                    intent4.SetFlags(ActivityFlags.ClearTop | ActivityFlags.SingleTop);
-                    owner.StartActivity(intent4);
+                    Intent recommendIntent = new Intent(Global.AppContext, typeof(E1WeiterempfehlenActivity));
+                    recommendIntent.SetFlags(ActivityFlags.ClearTop | ActivityFlags.SingleTop);
+                    owner.StartActivity(recommendIntent);
                     break;
             }
         }
@@ -131,13 +131,13 @@ namespace valtefen.atlas.android15.phone.Activities
                     }
                     else
                     {
-                        separatorView = convertView as View;
+                        separatorView = convertView;
 
                     }
 
                     break;
                 case BurgerMenuItemType.SearchBar:
-                    SearchBarViewHolder r = null;
+                    SearchBarViewHolder newHolder = null;
                     RelativeLayout wrapperLayout =null;
                     if (convertView == null || convertView.FindViewById(4) == null)
                     {
@@ -148,10 +148,10 @@ namespace valtefen.atlas.android15.phone.Activities
                         RelativeLayout topView = (RelativeLayout)convertView.FindViewById(valtefen.atlas.android15.phone.Resource.Id.rv_topBarSearch);
                         topView.SetBackgroundColor(Colors.MenuItemBackgroundColor);
                         
-                        r = (SearchBarViewHolder)topView.Tag;
-                        searchText = r.searchText;
+                        newHolder = (SearchBarViewHolder)topView.Tag;
+                        searchText = newHolder.searchText;
 
-                        ImageButton ic_cs = r.imageButton_CloseSearch;
+                        ImageButton ic_cs = newHolder.imageButton_CloseSearch;
                         ic_cs.SetImageDrawable(Geometry.Resize(GetDensity(), swipeVelocity, Android.App.Application.Context.Resources.GetDrawable(valtefen.atlas.android15.phone.Resource.Drawable.ic_cs)));
                         ic_cs.Focusable = true;
                         ic_cs.Touch += delegate(object sender, View.TouchEventArgs e)
@@ -162,10 +162,10 @@ namespace valtefen.atlas.android15.phone.Activities
                                 lV_recommend.CloseSearch();
 
                                 lV_hits.CloseSearch();
-                                (r.searchText.Parent as LinearLayout).Visibility = ViewStates.Gone;
+                                (newHolder.searchText.Parent as LinearLayout).Visibility = ViewStates.Gone;
                                 InputMethodManager imm = (InputMethodManager)activity.GetSystemService(Android.Content.Context.InputMethodService);
-                                imm.HideSoftInputFromWindow(r.searchText.WindowToken, 0);
-                                r.searchText.Text = string.Empty;
+                                imm.HideSoftInputFromWindow(newHolder.searchText.WindowToken, 0);
+                                newHolder.searchText.Text = string.Empty;
                                
                             }
                             else
@@ -192,12 +192,12 @@ namespace valtefen.atlas.android15.phone.Activities
                         if (topView != null)
                         {
                             topView.SetBackgroundColor(Colors.MenuItemBackgroundColor);
-                            SearchBarViewHolder v6 = (SearchBarViewHolder)topView.Tag;
-                            ImageButton ic_cs = v6.imageButton_CloseSearch;
+                            SearchBarViewHolder reusedHolder = (SearchBarViewHolder)topView.Tag;
+                            ImageButton ic_cs = reusedHolder.imageButton_CloseSearch;
                             ic_cs.SetImageDrawable(Geometry.Resize(GetDensity(), swipeVelocity, activity.Resources.GetDrawable(valtefen.atlas.android15.phone.Resource.Drawable.ic_cs)));
                             ic_cs.SetX(greatHalf * density - (int)(topItemHeight * 0.2) - ic_cs.DrawingCache.Width); //right side of the width-toppadding                            
                             ic_cs.SetY((int)(topItemHeight * 0.2)); //topspace  
-                            v6.searchText.Text = string.Empty;
+                            reusedHolder.searchText.Text = string.Empty;
                            
                         }
 
