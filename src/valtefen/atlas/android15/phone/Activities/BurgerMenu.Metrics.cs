@@ -5,7 +5,7 @@ namespace valtefen.atlas.android15.phone.Activities
     public partial class BurgerMenu
     {
         // Width of the drawer in dp.
-        private static readonly float greatHalf = 320f;
+        private static readonly float drawerWidth = 320f;
 
         public static float GetDensity()
         {
