@@ -106,10 +106,7 @@ namespace valtefen.atlas.android15.phone
       {
         // The count grew or stayed the same, so the newest entry is appended. An unchanged count
         // also appends, which can repeat an entry.
-        FragmentManager.IBackStackEntry entry;
-
-        entry = mFragmentManager.GetBackStackEntryAt(curr);
-        _breadCrumbItems.Add(entry);
+        _breadCrumbItems.Add(mFragmentManager.GetBackStackEntryAt(curr));
       }
 
       // The remembered count is what the next call compares against to tell a pop from a push.
@@ -280,14 +277,13 @@ namespace valtefen.atlas.android15.phone
       }
 
       var prefs = PreferenceManager.GetDefaultSharedPreferences(Application.Context);
-      var bool_PreviouslyStarted = prefs.GetBoolean(VGBundleIdentifierConstants.PREF__APP_OPENED_BEFORE, false);
+      var previouslyStarted = prefs.GetBoolean(VGBundleIdentifierConstants.PREF__APP_OPENED_BEFORE, false);
       // On the very first launch the drawer is opened to show the menu. The flag is then stored so
       // later launches skip this. It comes after SelectItem, which closes the drawer.
-      if (!bool_PreviouslyStarted)
+      if (!previouslyStarted)
       {
         _drawer.OpenDrawer(_drawerList);
-        var edit = PreferenceManager.GetDefaultSharedPreferences(Application.Context);
-        edit.Edit().PutBoolean(VGBundleIdentifierConstants.PREF__APP_OPENED_BEFORE, true).Apply();
+        prefs.Edit().PutBoolean(VGBundleIdentifierConstants.PREF__APP_OPENED_BEFORE, true).Apply();
       }
 
       // The trail is rebuilt from the back stack that survived the restore. Only after that is the
