@@ -14,7 +14,7 @@ namespace Augenatlas.lib.Model
     {
         partial void Init()
         {
-            this.DeviceID = "com.evrevio.augenatlas.android";
+            this.DeviceID = DefaultSettings.Device;
             this.DevicePlatform = "Android";
         }        
     }

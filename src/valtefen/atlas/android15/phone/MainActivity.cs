@@ -57,7 +57,7 @@ namespace valtefen.atlas.android15.phone
     #region IModel Methods
     private void Init(ASettings settings)
     {
-      XAtlasModel.Init("com.evrevio.augenatlas.android", "http://atlassvc.example/AtlasService.svc/soap", settings.Language.ToString());
+      XAtlasModel.Init(DefaultSettings.appID, DefaultSettings.ServiceEndpoint, settings.Language.ToString());
     }
     #endregion
     #region VGBreadCrumbDelegate Implementation
