@@ -120,12 +120,12 @@ namespace valtefen.atlas.android15.phone
                    .SetSmallIcon(Resource.Drawable.Icon)
                    .SetDefaults(NotificationDefaults.All);
 
-            Guid IdString = new Guid();
+            Guid notificationId = new Guid();
 
             // Build the notification:
             Notification notification = builder.Notification;
 
-            notificationManager.Notify(IdString.GetHashCode(), notification);
+            notificationManager.Notify(notificationId.GetHashCode(), notification);
 
         }
         #endregion
@@ -164,25 +164,25 @@ namespace valtefen.atlas.android15.phone
 
         private PendingIntent GetMainActivity()
         {
-            Intent webIntent = new Intent(Android.App.Application.Context, typeof(MainActivity));
-            webIntent.SetFlags(ActivityFlags.NewTask);
-            PendingIntent pendingIntent = PendingIntent.GetActivity(Android.App.Application.Context, 0, webIntent, 0);
+            Intent mainActivityIntent = new Intent(Android.App.Application.Context, typeof(MainActivity));
+            mainActivityIntent.SetFlags(ActivityFlags.NewTask);
+            PendingIntent pendingIntent = PendingIntent.GetActivity(Android.App.Application.Context, 0, mainActivityIntent, 0);
             return pendingIntent;
         }
         private void StartMainActivity()
         {
-            Intent webIntent = new Intent(Android.App.Application.Context, typeof(MainActivity));
-            webIntent.SetFlags(ActivityFlags.NewTask);
-            StartActivity(webIntent);
+            Intent mainActivityIntent = new Intent(Android.App.Application.Context, typeof(MainActivity));
+            mainActivityIntent.SetFlags(ActivityFlags.NewTask);
+            StartActivity(mainActivityIntent);
         }
         private PendingIntent GetMainActivityIntent()
         {
-            Intent webIntent = new Intent(Android.App.Application.Context, typeof(MainActivity));
-            webIntent.SetFlags(ActivityFlags.NewTask);
+            Intent mainActivityIntent = new Intent(Android.App.Application.Context, typeof(MainActivity));
+            mainActivityIntent.SetFlags(ActivityFlags.NewTask);
             Android.Support.V4.App.TaskStackBuilder stackBuilder = Android.Support.V4.App.TaskStackBuilder.Create(Android.App.Application.Context);
             // Adds the back stack for the Intent (but not the Intent itself)
             stackBuilder.AddParentStack(Java.Lang.Class.FromType(typeof(MainActivity)));
-            stackBuilder.AddNextIntent(webIntent);
+            stackBuilder.AddNextIntent(mainActivityIntent);
             // Gets a PendingIntent containing the entire back stack
             PendingIntent myPendingIntent = stackBuilder.GetPendingIntent(0, (int)PendingIntentFlags.UpdateCurrent);
             return myPendingIntent;
