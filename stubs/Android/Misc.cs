@@ -104,7 +104,7 @@ namespace Android.Graphics
 
 namespace Android.Graphics.Drawables
 {
-  public class Drawable : Java.Lang.Object { }
+  public class Drawable : Java.Lang.Object { public int IntrinsicWidth => -1; }
 }
 
 namespace Android.Preferences

@@ -26,7 +26,6 @@ namespace Android.Views
     public bool Focusable { get; set; }
     public float ScaleX { get; set; } = 1;
     public float ScaleY { get; set; } = 1;
-    public Bitmap DrawingCache => new();
     public Android.OS.IBinder WindowToken => null;
     public event EventHandler Click;
     public event EventHandler<TouchEventArgs> Touch;

@@ -54,7 +54,8 @@ namespace Android.Widget
   {
     string shown;
     public ImageView(Context c) : base(c) { }
-    public void SetImageDrawable(Drawable d) => shown = d == null ? null : "drawable";
+    public Drawable Drawable { get; private set; }
+    public void SetImageDrawable(Drawable d) => shown = (Drawable = d) == null ? null : "drawable";
     public void SetImageResource(int id) => shown = "drawable";
     public void SetImageBitmap(Bitmap b) => shown = b == null ? null : $"image {b.Width}x{b.Height}";
     internal override string Describe() => shown == null ? null : ScaleX == 1 ? shown : $"{shown} scaled {ScaleX}";

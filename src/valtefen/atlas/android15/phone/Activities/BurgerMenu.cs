@@ -174,7 +174,7 @@ namespace valtefen.atlas.android15.phone.Activities
 
                             }
                         };
-                        ic_cs.SetX(drawerWidth * density - (int)(topItemHeight * 0.2) - ic_cs.DrawingCache.Width); //right side of the width-toppadding
+                        ic_cs.SetX(drawerWidth * density - (int)(topItemHeight * 0.2) - ic_cs.Drawable.IntrinsicWidth); //right side of the width-toppadding
 
 
                         ic_cs.SetY((int)(topItemHeight * 0.2)); //topspace                
@@ -195,7 +195,7 @@ namespace valtefen.atlas.android15.phone.Activities
                             SearchBarViewHolder reusedHolder = (SearchBarViewHolder)topView.Tag;
                             ImageButton ic_cs = reusedHolder.imageButton_CloseSearch;
                             ic_cs.SetImageDrawable(Geometry.Resize(GetDensity(), swipeVelocity, activity.Resources.GetDrawable(valtefen.atlas.android15.phone.Resource.Drawable.ic_cs)));
-                            ic_cs.SetX(drawerWidth * density - (int)(topItemHeight * 0.2) - ic_cs.DrawingCache.Width); //right side of the width-toppadding                            
+                            ic_cs.SetX(drawerWidth * density - (int)(topItemHeight * 0.2) - ic_cs.Drawable.IntrinsicWidth); //right side of the width-toppadding                            
                             ic_cs.SetY((int)(topItemHeight * 0.2)); //topspace  
                             reusedHolder.searchText.Text = string.Empty;
                            
