@@ -286,7 +286,9 @@ namespace valtefen.atlas.android15.phone
         prefs.Edit().PutBoolean(VGBundleIdentifierConstants.PREF__APP_OPENED_BEFORE, true).Apply();
       }
 
-      // The trail is rebuilt from the back stack that survived the restore. Only after that is the
+      base.OnCreate(savedInstanceState);
+
+      // The trail is rebuilt from the back stack that base.OnCreate restored. Only after that is the
       // listener attached, so these entries are not added twice.
       for (int n = 0; n < mFragmentManager.BackStackEntryCount; n++)
       {
@@ -295,8 +297,6 @@ namespace valtefen.atlas.android15.phone
       }
 
       mFragmentManager.AddOnBackStackChangedListener(this);
-
-      base.OnCreate(savedInstanceState);
     }
 
     private static bool _backAlreadyPressed = false;
