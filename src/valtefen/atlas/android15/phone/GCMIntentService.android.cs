@@ -120,7 +120,7 @@ namespace valtefen.atlas.android15.phone
                    .SetSmallIcon(Resource.Drawable.Icon)
                    .SetDefaults(NotificationDefaults.All);
 
-            Guid notificationId = new Guid();
+            Guid notificationId = Guid.NewGuid();
 
             // Build the notification:
             Notification notification = builder.Notification;
